@@ -36,13 +36,13 @@ public class BackgroundWave : MonoBehaviour
 
     private void RecycleWaveChunk()
     {
-        // The boat is the anchor. With fore offsets, a chunk more than 47.28 left of the boat
+        // The boat is the anchor. With fore offsets, a chunk more than 70.92 left of the boat
         // jumps 118.2 right, and the reverse on the other side.
-        if (this.transform.position.x <= PlayerBoat.Instance.transform.position.x + 2 * this.leftSpawnPoint.x)
+        if (this.transform.position.x <= PlayerBoat.Instance.transform.position.x + 3 * this.leftSpawnPoint.x)
         {
             this.transform.position += 5 * rightSpawnPoint;
         }
-        else if (this.transform.position.x >= PlayerBoat.Instance.transform.position.x + 2 * this.rightSpawnPoint.x)
+        else if (this.transform.position.x >= PlayerBoat.Instance.transform.position.x + 3 * this.rightSpawnPoint.x)
         {
             this.transform.position += 5 * leftSpawnPoint;
         }

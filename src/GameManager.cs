@@ -121,6 +121,7 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i < waves.Count; i++)
         {
             GameObject aux = waves[i];
+            this.WaveSpawner.GetComponent<WaveSpawner>().NotifyWaveDestruction();
             Destroy(aux);
         }
 
