@@ -90,7 +90,7 @@ public static class Program
                 // What the reset button does.
                 scene.Game.ResetGame();
                 Engine.RunFrame(FrameTime);
-                Console.WriteLine("Reset: boat at " + boat.position + ", waves left " + waves.childCount + ", menu shown " + scene.Game.MainMenuPanel.activeSelf);
+                Console.WriteLine("Reset: timeScale " + Time.timeScale + ", boat at " + boat.position + ", waves left " + waves.childCount + ", menu shown " + scene.Game.MainMenuPanel.activeSelf);
 
                 scene.Game.ExitGame();
                 Console.WriteLine("Exit: quit called " + Application.quitCalled);

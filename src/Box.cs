@@ -4,6 +4,7 @@ public class Box : MonoBehaviour
 {
     private AudioSource audioSource;
     private bool playingSound = false;
+    private float destroyTime;
 
     // Use this for initialization
     void Start()
@@ -22,8 +23,17 @@ public class Box : MonoBehaviour
             playingSound = true;
             audioSource.Play();
             // Delayed so the falling sound can finish before the box goes.
-            Destroy(this.gameObject, audioSource.clip.length);
+            destroyTime = Time.time + audioSource.clip.length;
         }
+        // Scaled time, so it waits while the game is frozen; Restore calls it off.
+        if (playingSound && Time.time >= destroyTime)
+            Destroy(this.gameObject);
+    }
+
+    // ResetBoxes puts the box back aboard: it stays, and can fall again.
+    public void Restore()
+    {
+        playingSound = false;
     }
 
 }

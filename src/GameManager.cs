@@ -57,8 +57,7 @@ public class GameManager : MonoBehaviour
         this.ResetButton.interactable = false;
         VictoryPanel.SetActive(true);
         this.ResetButton.gameObject.SetActive(false);
-        // Fallen boxes destroy themselves, so the children still under BoxHolder are the delivered
-        // ones.
+        // Boxes at y 0 or below went overboard, even those still waiting to be destroyed.
         this.roundScore = GetDeliveredBoxesCount();
         UpdateScoreField();
     }
@@ -76,7 +75,8 @@ public class GameManager : MonoBehaviour
         ResetPlayer();
         ResetBoxes();
 
-        Time.timeScale = 1;
+        // Stays frozen on the menu until StartGame runs.
+        Time.timeScale = 0;
     }
 
     private void ResetBoxes()
@@ -87,9 +87,10 @@ public class GameManager : MonoBehaviour
         Vector3[] boxInitialPositions = this.BoxHolder.GetComponent<BoxHolder>().BoxPositions;
         foreach (Transform child in this.BoxHolder.transform)
         {
-            // Boxes are reactivated and their velocity and rotation cleared, so each restarts at
-            // rest.
+            // Boxes are reactivated, a pending fall called off, and their velocity and rotation
+            // cleared, so each restarts at rest.
             child.gameObject.SetActive(true);
+            child.gameObject.GetComponent<Box>().Restore();
             child.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             child.gameObject.transform.position = boxInitialPositions[i];
             child.gameObject.transform.rotation = Quaternion.identity;
@@ -135,7 +136,13 @@ public class GameManager : MonoBehaviour
 
     public int GetDeliveredBoxesCount()
     {
-        return this.BoxHolder.transform.childCount;
+        int count = 0;
+        foreach (Transform child in this.BoxHolder.transform)
+        {
+            if (child.position.y > 0)
+                count++;
+        }
+        return count;
     }
 
 

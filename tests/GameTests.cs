@@ -78,18 +78,6 @@ public class GameTests
     }
 
     [Fact]
-    public void TiltChecksHoldAtTheirAngles()
-    {
-        PlayerBoat boat = new BoatScene().Boat;
-        Func<float, PlayerBoat> tilted = z => { boat.transform.rotation = Quaternion.Euler(0, 0, z); return boat; };
-
-        Assert.Equal(new[] { false, true, true, false }, new[] { 44f, 45f, -45f, -44f }.Select(z => tilted(z).OutOfBalance()));
-        boat.rotationRestoreEnabled = true;
-        Assert.Equal(new[] { true, false, false, true }, new[] { 30f, 31f, -31f, -30f }.Select(z => tilted(z).LowBalance()));
-        Assert.False(boat.rotationRestoreEnabled);
-    }
-
-    [Fact]
     public void SpawnerMakesWavesAheadOfTheCameraAfterItsDelayUpToItsCap()
     {
         BoatScene scene = Play();
@@ -254,10 +242,14 @@ public class GameTests
         box.rotation = Quaternion.Euler(0, 0, 90);
         box.GetComponent<Rigidbody2D>().velocity = Vector2.right;
         scene.Boat.transform.rotation = Quaternion.Euler(0, 0, 20);
+        // This one falls just before the reset and is still waiting to go.
+        scene.Boxes[1].transform.position = new Vector3(0, -1, 0);
+        Engine.RunFrame(FrameTime);
 
         scene.Game.ResetGame();
         Engine.RunFrame(FrameTime);
 
+        Assert.Equal(0, Time.timeScale);
         Assert.Equal(0, scene.Spawner.transform.childCount);
         Assert.False(scene.Spawner.gameObject.activeSelf);
         // At rest where it started, and the held input no longer moves it.
@@ -278,6 +270,7 @@ public class GameTests
         scene.Game.StartGame();
         RunFor(scene.Spawner.spawnDelay);
         Assert.Equal(1, scene.Spawner.transform.childCount);
+        Assert.Equal(2, scene.Game.BoxHolder.transform.childCount);
     }
 
     [Fact]

@@ -11,14 +11,14 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly Dictionary<GameObject, float> destroyAt = new Dictionary<GameObject, float>();
+        internal static readonly HashSet<GameObject> destroyed = new HashSet<GameObject>();
         private static readonly HashSet<MonoBehaviour> awoken = new HashSet<MonoBehaviour>();
         private static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 
         public static void NewScene()
         {
             objects.Clear();
-            destroyAt.Clear();
+            destroyed.Clear();
             awoken.Clear();
             started.Clear();
             Input.axes.Clear();
@@ -52,12 +52,12 @@ namespace UnityEngine
             }
             Call("Update");
 
-            foreach (GameObject obj in destroyAt.Where(d => d.Value <= Time.time).Select(d => d.Key).ToList())
+            foreach (GameObject obj in destroyed)
             {
-                destroyAt.Remove(obj);
                 obj.transform.parent = null;
                 Remove(obj);
             }
+            destroyed.Clear();
         }
 
         private static List<T> Live<T>()

@@ -24,10 +24,10 @@ namespace UnityEngine
             return clone;
         }
 
-        // It leaves the scene at the end of the frame once t seconds of scaled time have passed.
-        public static void Destroy(Object obj, float t = 0f)
+        // It leaves the scene at the end of the frame.
+        public static void Destroy(Object obj)
         {
-            Engine.destroyAt[(GameObject)obj] = Time.time + t;
+            Engine.destroyed.Add((GameObject)obj);
         }
     }
 
