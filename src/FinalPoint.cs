@@ -14,10 +14,8 @@ public class FinalPoint : MonoBehaviour
 
     public void OnCollisionEnter2D(Collision2D col)
     {
-        Collider2D collider2D = col.collider;
-
         // Only colliders tagged Player end the round.
-        if (collider2D.CompareTag("Player"))
+        if (col.collider.CompareTag("Player"))
         {
             GameManager.Instance.ShowVictoryScreen();
         }

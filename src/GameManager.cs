@@ -65,6 +65,7 @@ public class GameManager : MonoBehaviour
     public void ResetGame()
     {
         Debug.Log("Reseting...");
+        // Stays frozen on the menu until StartGame runs.
         Time.timeScale = 0;
         this.ResetButton.gameObject.SetActive(false);
         MainMenuPanel.SetActive(true);
@@ -74,9 +75,6 @@ public class GameManager : MonoBehaviour
         ResetWaveSpawner();
         ResetPlayer();
         ResetBoxes();
-
-        // Stays frozen on the menu until StartGame runs.
-        Time.timeScale = 0;
     }
 
     private void ResetBoxes()
@@ -121,9 +119,8 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < waves.Count; i++)
         {
-            GameObject aux = waves[i];
             this.WaveSpawner.GetComponent<WaveSpawner>().NotifyWaveDestruction();
-            Destroy(aux);
+            Destroy(waves[i]);
         }
 
         this.WaveSpawner.SetActive(false);
