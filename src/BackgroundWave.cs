@@ -53,7 +53,7 @@ public class BackgroundWave : MonoBehaviour
     {
         // Uses unscaled time, so chunks keep bobbing while timeScale is 0 on the menu and victory
         // screen.
-        float direction = this.direction * (waveMaxHeight * Mathf.Cos(Time.unscaledTime * waveSpeed));
-        transform.position = new Vector3(transform.position.x, transform.position.y + direction, transform.position.z);
+        float offset = this.direction * (waveMaxHeight * Mathf.Cos(Time.unscaledTime * waveSpeed));
+        transform.position = new Vector3(transform.position.x, transform.position.y + offset, transform.position.z);
     }
 }

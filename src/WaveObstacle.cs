@@ -3,7 +3,7 @@ using UnityEngine;
 public class WaveObstacle : MonoBehaviour
 {
     private WaveSpawner creator;
-    private float currentLifeSpan;
+    private float spawnTime;
     private Vector3 bornPosition;
     private Vector3 finalPosition;
 
@@ -16,8 +16,7 @@ public class WaveObstacle : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Holds the spawn time, not a remaining span.
-        currentLifeSpan = Time.time;
+        spawnTime = Time.time;
         bornPosition = this.transform.position;
         // The wave must sink to one unit below where it spawned before it can expire.
         finalPosition = bornPosition + new Vector3(0, -1f, 0);
@@ -36,7 +35,7 @@ public class WaveObstacle : MonoBehaviour
     {
         // Both conditions are needed: lifeSpan has passed and the wave is within 0.3 of its final
         // height.
-        if (Time.time - currentLifeSpan >= lifeSpan)
+        if (Time.time - spawnTime >= lifeSpan)
             if (transform.position.y <= finalPosition.y + 0.3f)
             {
                 // SetCreator must have been called first. Notifying first frees a slot in the
@@ -70,32 +69,32 @@ public class WaveObstacle : MonoBehaviour
 
     private void OnCollisionStay2D(Collision2D col)
     {
-        var hitObject = col.gameObject.GetComponent<Rigidbody2D>();
+        var hitBody = col.gameObject.GetComponent<Rigidbody2D>();
         var player = col.gameObject.GetComponent<PlayerBoat>();
 
-        if (hitObject != null && player != null)
+        if (hitBody != null && player != null)
         {
             // While the boat rests on a wave, gravity and glide are removed so it rides the
             // surface.
-            hitObject.drag = 10;
-            hitObject.gravityScale = 0;
+            hitBody.drag = 10;
+            hitBody.gravityScale = 0;
             PlayerBoat.Instance.touchingObstacleWave = true;
         }
     }
 
     private void OnCollisionExit2D(Collision2D col)
     {
-        var hitObject = col.gameObject.GetComponent<Rigidbody2D>();
+        var hitBody = col.gameObject.GetComponent<Rigidbody2D>();
         var player = col.gameObject.GetComponent<PlayerBoat>();
 
-        if (hitObject != null && player != null)
+        if (hitBody != null && player != null)
         {
             // These values overwrite the boat's own Rigidbody2D settings on leaving. Velocity
             // restarts from the current input alone.
-            hitObject.drag = 0;
-            hitObject.gravityScale = 10;
+            hitBody.drag = 0;
+            hitBody.gravityScale = 10;
             PlayerBoat.Instance.touchingObstacleWave = false;
-            hitObject.velocity = Input.GetAxis("Horizontal") * Vector2.right;
+            hitBody.velocity = Input.GetAxis("Horizontal") * Vector2.right;
         }
     }
 }

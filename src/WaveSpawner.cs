@@ -8,7 +8,7 @@ public class WaveSpawner : MonoBehaviour
     public AudioClip[] waveSounds;
 
     private Transform lastSpawnedWave;
-    private float lastWaveSpawned = 0f;
+    private float lastSpawnTime = 0f;
     public int maximumWavesAtTime = 4;
     private int spawnedWaves = 0;
     // Use this for initialization
@@ -29,7 +29,7 @@ public class WaveSpawner : MonoBehaviour
         // At most maximumWavesAtTime waves live at once, and a new one comes only spawnDelay
         // scaled seconds after the last.
         if (this.spawnedWaves < maximumWavesAtTime)
-            if (Time.time - this.lastWaveSpawned >= spawnDelay)
+            if (Time.time - this.lastSpawnTime >= spawnDelay)
             {
                 SpawnWave();
             }
@@ -47,7 +47,7 @@ public class WaveSpawner : MonoBehaviour
         obj.transform.position = new Vector3(CameraHandler.Instance.transform.position.x + spawnRange
             , obj.transform.position.y, 0);
 
-        lastWaveSpawned = Time.time;
+        lastSpawnTime = Time.time;
         this.spawnedWaves++;
     }
 
